@@ -54,7 +54,7 @@ namespace UnityEngine {
 
 		// Runs to the next yield; false once the routine has ended or was stopped.
 		internal bool Next () {
-			if (stopped || !e.MoveNext () || stopped) return false;
+			if (stopped || !e.MoveNext ()) return false;
 			var w = e.Current as WaitForSeconds;
 			at = Engine.now + (w == null ? 0 : w.seconds);
 			endOfFrame = e.Current is WaitForEndOfFrame;

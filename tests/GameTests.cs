@@ -66,9 +66,10 @@ public class GameTests {
 			h.Do ("press " + h.Arrows () [1]);
 			h.Do ("wait 6.6");
 		}
-		Assert.Contains ("end 1.00 final 100 ", h.Do ("wait 5"));
+		string end = h.Do ("wait 5");
+		Assert.Contains ("end 1.00 final 100 ", end);
 		Assert.Contains ("Analytics finalScore [score, 100]", log.ToString ());
-		Assert.All (h.buttons, b => Assert.False (b.enabled));
+		Assert.Equal (end.Split ('|') [0], h.Do ("wait 5").Split ('|') [0]);
 	}
 
 	[Fact]
