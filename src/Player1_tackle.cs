@@ -9,6 +9,8 @@ public class Player1_tackle : MonoBehaviour {
 	Rigidbody2D rb2D;
 
 	bool isGrounded;
+	// A click is kept until the next physics step, which may come in a later frame.
+	bool clicked;
 
 	public Vector2 velocity;
 	public bool IsMove = true;
@@ -20,13 +22,19 @@ public class Player1_tackle : MonoBehaviour {
 		rb2D = GetComponent<Rigidbody2D> ();
 	}
 	
+	void Update () {
+		if (Input.GetMouseButtonDown (0)) {
+			clicked = true;
+		}
+	}
+
 	void FixedUpdate () {
 
 		if (IsMove) {
 			rb2D.MovePosition (rb2D.position + velocity * Time.fixedDeltaTime);
 		}
 
-		if (Input.GetMouseButtonDown (0) && isGrounded) {
+		if (clicked && isGrounded) {
 			Debug.Log ("jump");
 			// Cleared at once, so each contact allows one impulse.
 			isGrounded = false;
@@ -35,6 +43,7 @@ public class Player1_tackle : MonoBehaviour {
 			}
 			Debug.Log (isGrounded);
 		}
+		clicked = false;
 	}
 
 	void OnTriggerEnter2D(Collider2D other){

@@ -12,16 +12,18 @@ namespace UnityEngine {
 		internal static List<GameObject> objects = new List<GameObject> ();
 		internal static List<MonoBehaviour> behaviours = new List<MonoBehaviour> ();
 		internal static List<Coroutine> routines = new List<Coroutine> ();
-		internal static float now;
+		internal static float now, fixedTime;
 
 		public static void Reset () {
 			objects.Clear ();
 			behaviours.Clear ();
 			routines.Clear ();
-			now = 0;
+			now = fixedTime = 0;
+			Time.deltaTime = 0.02f;
 		}
 
-		// One frame: Awake then Start for what was added since, FixedUpdate, Update, the due
+		// One frame: Awake then Start for what was added since, a FixedUpdate for each physics
+		// step that is due (none in a frame shorter than fixedDeltaTime), Update, the due
 		// coroutines, and those waiting for the end of the frame.
 		public static void Step () {
 			now += Time.deltaTime;
@@ -29,7 +31,10 @@ namespace UnityEngine {
 			var fresh = live.FindAll (b => !b.started);
 			fresh.ForEach (b => b.Call ("Awake"));
 			fresh.ForEach (b => { b.started = true; b.Call ("Start"); });
-			foreach (string method in new[] { "FixedUpdate", "Update" }) {
+			var methods = new List<string> ();
+			for (; fixedTime + Time.fixedDeltaTime <= now + 0.0001f; fixedTime += Time.fixedDeltaTime) methods.Add ("FixedUpdate");
+			methods.Add ("Update");
+			foreach (string method in methods) {
 				foreach (var b in live) {
 					if (b.enabled && b.gameObject.activeInHierarchy) b.Call (method);
 				}

@@ -139,9 +139,17 @@ public class GameTests {
 	public void AClickJumpsOnceForEachContact () {
 		var h = new Host ("Belmeria_S1_Tackle");
 		h.Do ("click");
+		h.Do ("wait 0.02");
 		Assert.Contains ("velocity (0.00, 0.00)", h.Do ("contact"));
-		Assert.Contains ("velocity (0.00, 0.50)", h.Do ("click"));
-		Assert.Contains ("velocity (0.00, 0.50)", h.Do ("click"));
+		h.Do ("click");
+		Assert.Contains ("velocity (0.00, 0.50)", h.Do ("wait 0.02"));
+		h.Do ("click");
+		Assert.Contains ("velocity (0.00, 0.50)", h.Do ("wait 0.02"));
+		// A click in a frame with no physics step jumps at the next step.
+		h.Do ("contact");
+		Time.deltaTime = 0.01f;
+		h.Do ("click");
+		Assert.Contains ("velocity (0.00, 1.00)", h.Do ("wait 0.01"));
 	}
 
 	[Fact]
