@@ -71,13 +71,12 @@ public class GameTackleManager : MonoBehaviour {
 			if (pause == false) {
 				timer -= Time.deltaTime;
 			} else {
-				timer = timer;
 				LeanTween.pause (GameObject.Find ("IMGloadingIndicator"));
 
 			}
 
 			// The "0" format rounds, so 0.4 s left shows as 0.
-			txt_waktu.text = "" + timer.ToString ("0");
+			txt_waktu.text = timer.ToString ("0");
 
 			if (timer <= 0) {
 				// Clearing gameBerjalan stops the countdown, so the timeout starts BerhasilGagal
@@ -207,8 +206,7 @@ public class GameTackleManager : MonoBehaviour {
 			// this coroutine at its next yield, so no new round starts.
 			gameBerjalan = false;
 			LeanTween.scale (GameObject.Find ("EndGame"), new Vector3 (1, 1, 1), 0.5f).setEase(LeanTweenType.easeInOutSine);
-			Text txt_skorAkhir = GameObject.Find ("SKOR_AKHIR").GetComponent<Text> ();
-			txt_skorAkhir.text = "" + skor;
+			GameObject.Find ("SKOR_AKHIR").GetComponent<Text> ().text = "" + skor;
 
 			Uanalyt.finalScore = skor;
 			Uanalyt.SendScore ();
