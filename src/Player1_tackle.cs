@@ -38,9 +38,7 @@ public class Player1_tackle : MonoBehaviour {
 			Debug.Log ("jump");
 			// Cleared at once, so each contact allows one impulse.
 			isGrounded = false;
-			if (isGrounded == false) {
-				rb2D.AddForce (jumpSpeed * Vector2.up, ForceMode2D.Impulse);
-			}
+			rb2D.AddForce (jumpSpeed * Vector2.up, ForceMode2D.Impulse);
 			Debug.Log (isGrounded);
 		}
 		clicked = false;
