@@ -11,7 +11,7 @@ public class Host {
 	public static readonly string[] Tags = { "UP", "DOWN", "LEFT", "RIGHT" };
 
 	public GameTackleManager manager;
-	public Button[] buttons = new Button[4];
+	public Button[] buttons = new Button[Tags.Length];
 	public GameObject player1, player2;
 	TrackableBehaviour[] trackables;
 
@@ -51,12 +51,12 @@ public class Host {
 		GameObject parentImg = Ui ("ParentImg", null, 0);
 		var rArrow = parentImg.AddComponent<RandomizeArrow> ();
 		rArrow.ParentImg = (RectTransform) parentImg.transform;
-		rArrow.ArrowPos = new RectTransform[4];
-		rArrow.ImgArrow = new RectTransform[4];
+		rArrow.ArrowPos = new RectTransform[Tags.Length];
+		rArrow.ImgArrow = new RectTransform[Tags.Length];
 		var rButton = panel.gameObject.AddComponent<RandomizeButton> ();
 		rButton.S1Pack = s1Pack;
-		rButton.btPosisi = new RectTransform[4];
-		for (int i = 0; i < 4; i++) {
+		rButton.btPosisi = new RectTransform[Tags.Length];
+		for (int i = 0; i < Tags.Length; i++) {
 			GameObject b = Ui ("Button" + Tags [i], panel, 100 * i);
 			b.tag = Tags [i];
 			buttons [i] = b.AddComponent<Button> ();
